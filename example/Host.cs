@@ -10,9 +10,8 @@ using Soomla.Store.Example;
 public static class Host
 {
 	static Dictionary<string, Action> buttons = new();
-	static Image soundIcon;
-	static Text cash;
-	static GameObject purchasePanel, videoPanel;
+	static MainMenuManager menu;
+	static LevelSelectionManager levels;
 
 	public static void Main()
 	{
@@ -66,11 +65,11 @@ public static class Host
 		}
 		else if(index == 1)
 		{
-			var menu = new GameObject("MainMenu").AddComponent<MainMenuManager>();
+			menu = new GameObject("MainMenu").AddComponent<MainMenuManager>();
 			menu.soundON = new Sprite { name = "on" };
 			menu.soundOFF = new Sprite { name = "off" };
 			menu.soundButton = new GameObject("SoundButton");
-			soundIcon = menu.soundButton.AddComponent<Image>();
+			menu.soundButton.AddComponent<Image>();
 			buttons["play"] = menu.Play;
 			buttons["exit"] = menu.Exit;
 			buttons["sound"] = menu.ToggleSound;
@@ -79,10 +78,10 @@ public static class Host
 		}
 		else if(index == 2)
 		{
-			var levels = new GameObject("LevelSelection").AddComponent<LevelSelectionManager>();
-			levels.IAPPanel = purchasePanel = new GameObject("IAPPanel");
-			levels.WatchVideoPanel = videoPanel = new GameObject("WatchVideoPanel");
-			levels.autoCashGenerationText = cash = new GameObject("Cash").AddComponent<Text>();
+			levels = new GameObject("LevelSelection").AddComponent<LevelSelectionManager>();
+			levels.IAPPanel = new GameObject("IAPPanel");
+			levels.WatchVideoPanel = new GameObject("WatchVideoPanel");
+			levels.autoCashGenerationText = new GameObject("Cash").AddComponent<Text>();
 			levels.coinPerticleEffect = new GameObject("CoinParticle");
 			levels.autoGenerationButton = new GameObject("CoinButton");
 			levels.autoGenerationButton.transform.position.y = -3;
@@ -100,7 +99,7 @@ public static class Host
 				var buy = new GameObject(item);
 				var button = buy.AddComponent<Button>();
 				typeof(BuyCoins).GetField("buyButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(buy.AddComponent<BuyCoins>(), button);
-				buttons["buy " + item] = () => { if(purchasePanel.activeSelf) button.onClick.Invoke(); };
+				buttons["buy " + item] = () => { if(levels.IAPPanel.activeSelf) button.onClick.Invoke(); };
 			}
 		}
 	}
@@ -110,7 +109,8 @@ public static class Host
 	static void Show()
 	{
 		int scene = SceneManager.GetActiveScene().buildIndex;
-		Console.WriteLine(scene == 1 ? "menu: sound " + soundIcon.sprite.name : scene > 2 ? "level " + (scene - 2) : "level selection: cash " + cash.text
-			+ (purchasePanel.activeSelf ? ", purchase panel open" : "") + (videoPanel.activeSelf ? ", video panel open" : ""));
+		Console.WriteLine(scene == 1 ? "menu: sound " + menu.soundButton.GetComponent<Image>().sprite.name : scene > 2 ? "level " + (scene - 2)
+			: "level selection: cash " + levels.autoCashGenerationText.text + (levels.IAPPanel.activeSelf ? ", purchase panel open" : "")
+			+ (levels.WatchVideoPanel.activeSelf ? ", video panel open" : ""));
 	}
 }
