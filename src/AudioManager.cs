@@ -52,9 +52,7 @@ public class AudioManager : MonoBehaviour {
 			instance = this; 
 			DontDestroyOnLoad (gameObject);
 		}else{
-			// Only this component is destroyed, not its GameObject, so the duplicate AudioSource
-			// stays in the scene.
-			Destroy (this);
+			Destroy (gameObject);
 		}
 	}
 	#endregion

@@ -60,11 +60,11 @@ public class GameTests
 		string output = Boot(() => {
 			SceneManager.LoadScene(0);
 			Engine.Run(0);
-			Assert.Single(Engine.objects, g => g.GetComponent<AudioManager>() != null);
+			Assert.Single(Engine.objects, g => g.GetComponent<AudioSource>() != null);
 			SceneManager.LoadScene(1);
 			Engine.Run(0);
 		});
-		Assert.Equal("sound menu at 0.9 looping\n", output);
+		Assert.Equal("hide AudioManager\nsound menu at 0.9 looping\n", output);
 	}
 
 	[Fact]
