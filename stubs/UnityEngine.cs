@@ -255,11 +255,7 @@ namespace UnityEngine
 
 		internal static void Remove(Object obj)
 		{
-			if(obj is Component component)
-			{
-				component.gameObject.components.Remove(component);
-			}
-			else if(objects.Remove((GameObject)obj))
+			if(objects.Remove((GameObject)obj))
 			{
 				Console.WriteLine("hide " + obj.name);
 			}
