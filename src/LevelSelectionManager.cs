@@ -19,7 +19,7 @@ public class LevelSelectionManager : MonoBehaviour {
 	private void Awake()
 	{
 		cashCount = PlayerPrefs.GetInt("CashPref");
-		autoCashGenerationText.text = string.Empty + cashCount;
+		autoCashGenerationText.text = cashCount.ToString();
 		// Adds one cash per second starting one second after load.
 		InvokeRepeating("AutoCashGeneration",1.0f,1.0f);
 	}
@@ -61,7 +61,7 @@ public class LevelSelectionManager : MonoBehaviour {
 			cashCount = PlayerPrefs.GetInt("CashPref");
 			cashCount++;
 			PlayerPrefs.SetInt("CashPref",cashCount);
-			autoCashGenerationText.text = string.Empty + cashCount;
+			autoCashGenerationText.text = cashCount.ToString();
 		}
 	}
 
